@@ -1,0 +1,11 @@
+public enum ActorType {
+	None,
+	Walker,
+	WalkerMSL,
+	Flyer,
+	WallMSL,
+	SiloMSL,
+	WallGunLeft,
+	WallGunRight,
+	Boss
+}

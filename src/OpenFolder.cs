@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OpenFolder : MonoBehaviour {
+    public void Open() {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Flags]
+public enum RayDirection {
+	Up		= 1,
+	Down	= 2,
+	Left	= 4,
+	Right	= 8
+}
