@@ -2,5 +2,6 @@ using UnityEngine;
 
 public class OpenFolder : MonoBehaviour {
     public void Open() {
+        Application.OpenURL("file://" + Application.persistentDataPath);
     }
 }

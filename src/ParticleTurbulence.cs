@@ -16,10 +16,12 @@ public class ParticleTurbulence : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		ParticleSystem.Particle[] particles = new ParticleSystem.Particle[shuriken.particleCount];
+		shuriken.GetParticles(particles);
 		
 		for (int i = 0; i < particles.Length; i++)
 		{
 				particles[i].velocity += Vector3.up * 100f;
 		}
+		shuriken.SetParticles(particles, particles.Length);
 	}
 }

@@ -13,6 +13,7 @@ public class Player : MonoBehaviour
 	void Awake()
 	{
 		MapManager.Instance.Player = this;
+		_currentDurability = _Durability;
 	}
 	
 	// Update is called once per frame

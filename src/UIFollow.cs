@@ -10,7 +10,9 @@ public class UIFollow : MonoBehaviour {
 
 	#region Monobehaviours
 
-	void Update() { }
+	void Update() {
+		transform.position = Camera.main.WorldToScreenPoint(Target.transform.position);
+	}
 
 	#endregion
 
