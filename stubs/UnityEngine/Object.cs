@@ -88,6 +88,7 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
 		public T GetComponentInParent<T>()
 		{
