@@ -17,6 +17,7 @@ public class GameScene
 	public MapManager Map;
 	public Camera Camera;
 	public Follower Follower;
+	public ParallaxScroller Background;
 	public PlaceTool PlaceTool;
 	public ToolManager Tools;
 	public GameObject Toolbar, Cursor;
@@ -50,6 +51,9 @@ public class GameScene
 			Block(PlatformType.Entrance, null, true, typeof(Entrance)),
 			Block(PlatformType.Crate, null, false, typeof(MovableTile)),
 		};
+		var crate = Prefabs["Crate"].GetComponent<MovableTile>();
+		crate._Condition = MovableTile.FallCondition.OnTouch;
+		crate._Trigger = PlatformMask | PlayerMask;
 		Map.ActorPrefabs = new[] {
 			Walker(),
 			Turret(ActorType.WallGunLeft, RayDirection.Left, 180, Projectile("EnemyBullet", false)),
@@ -64,9 +68,9 @@ public class GameScene
 		Camera.tag = "MainCamera";
 		Camera.transform.localPosition = new Vector3(0, 0, -10);
 		Camera.GetComponent<Shake>()._Decay = 1;
-		var background = Object<ParallaxScroller>("Background", typeof(SpriteRenderer));
-		background.Camera = Camera;
-		background.DisplacementFactor = 0.5f;
+		Background = Object<ParallaxScroller>("Background", typeof(SpriteRenderer));
+		Background.Camera = Camera;
+		Background.DisplacementFactor = 0.5f;
 
 		BuildUI();
 		foreach (GameObject go in _scene)
@@ -228,7 +232,7 @@ public class GameScene
 		actor.GetComponent<Actor>().Type = type;
 		actor.GetComponent<Actor>().Durability = durability;
 		actor.GetComponent<BoxCollider2D>().isTrigger = true;
-		actor.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.5f);
+		actor.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.45f);
 		actor.GetComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.9f);
 		Child<Healthbar>(actor, "Healthbar", typeof(RectTransform));
 		return actor;
@@ -282,7 +286,7 @@ public class GameScene
 		GameObject player = Prefab("Player", typeof(SpriteRenderer), typeof(Animator), typeof(CharacterController2D), typeof(Motor), typeof(Player), typeof(Interaction), typeof(Inventory), typeof(Weapons));
 		player.tag = "Player";
 		player.layer = PlayerLayer;
-		player.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.5f);
+		player.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.475f);
 		player.GetComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.95f);
 		player.GetComponent<CharacterController2D>().platformMask = PlatformMask;
 		var motor = player.GetComponent<Motor>();

@@ -10,7 +10,9 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		var scene = new GameScene(args.Length > 0 ? args[0] : Directory.GetCurrentDirectory());
+		string levels = args.Length > 0 ? args[0] : Directory.GetCurrentDirectory();
+		Directory.CreateDirectory(levels);
+		var scene = new GameScene(levels);
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
