@@ -56,9 +56,9 @@ public class GameScene
 		crate._Trigger = PlatformMask | PlayerMask;
 		Map.ActorPrefabs = new[] {
 			Walker(),
-			Turret(ActorType.WallGunLeft, RayDirection.Left, 180, Projectile("EnemyBullet", false)),
-			Turret(ActorType.WallGunRight, RayDirection.Right, 0, Projectile("EnemyBullet", false)),
-			Turret(ActorType.SiloMSL, RayDirection.Up, 90, Projectile("Missile", true)),
+			Turret(ActorType.WallGunLeft, RayDirection.Left, 180, Projectile("EnemyBullet", PlayerMask, false)),
+			Turret(ActorType.WallGunRight, RayDirection.Right, 0, Projectile("EnemyBullet", PlayerMask, false)),
+			Turret(ActorType.SiloMSL, RayDirection.Up, 90, Projectile("Missile", PlayerMask, true)),
 			Actor(ActorType.Boss, 20, typeof(Boss)),
 		};
 
@@ -266,12 +266,12 @@ public class GameScene
 		return turret;
 	}
 
-	GameObject Projectile(string name, bool homing)
+	GameObject Projectile(string name, int targets, bool homing)
 	{
 		GameObject prefab = Prefab(name, homing ? new[] { typeof(Projectile), typeof(ProjectileHoming) } : new[] { typeof(Projectile) });
 		var projectile = prefab.GetComponent<Projectile>();
 		projectile._Type = DamageType.Physical;
-		projectile._HitLayers = (name == "Bullet" ? EnemyMask : PlayerMask) | PlatformMask;
+		projectile._HitLayers = targets | PlatformMask;
 		projectile._Speed = 10;
 		projectile._Life = 2;
 		projectile._Damage = 1;
@@ -302,7 +302,7 @@ public class GameScene
 		gun._ClipSize = 5;
 		gun._ReloadDelay = 1;
 		gun._TriggerDelay = 0.1f;
-		gun._Projectile = Projectile("Bullet", false);
+		gun._Projectile = Projectile("Bullet", EnemyMask, false);
 		var weapons = player.GetComponent<Weapons>();
 		weapons._RangedWeapon = gun;
 		weapons._Inventory = player.GetComponent<Inventory>();
