@@ -86,8 +86,10 @@ public class MovementTests
 
 		player.gameObject.layer = 0;
 		player.SendMessage("ReceiveDamage", new Damage(1, DamageType.Physical));
-		play.Run(2);
+		play.Run(40);
+		play.Hold(30, KeyCode.RightArrow);
 		Assert.Same(player, play.Player);
+		Assert.True(play.At.x > 4);
 	}
 
 	[Fact]
