@@ -132,12 +132,11 @@ public class GameScene
 	// a scene object: inactive until the whole scene is built, as a loaded scene wakes at once
 	T Object<T>(string name, params Type[] more) where T : Component
 	{
-		var go = new GameObject(name, more.Where(t => t == typeof(RectTransform)).ToArray());
-		go.SetActive(false);
-		_scene.Add(go);
-		foreach (Type t in more.Where(t => t != typeof(RectTransform)))
-			go.AddComponent(t);
-		return go.AddComponent<T>();
+		return New<T>(name, more, go =>
+		{
+			go.SetActive(false);
+			_scene.Add(go);
+		});
 	}
 
 	T Ui<T>(string name, Vector2 position, params Type[] more) where T : Component
@@ -149,8 +148,14 @@ public class GameScene
 
 	static T Child<T>(GameObject parent, string name, params Type[] more) where T : Component
 	{
+		return New<T>(name, more, go => go.transform.SetParent(parent.transform, false));
+	}
+
+	// the object is placed before its components are added, so that they wake only where it is live
+	static T New<T>(string name, Type[] more, Action<GameObject> place) where T : Component
+	{
 		var go = new GameObject(name, more.Where(t => t == typeof(RectTransform)).ToArray());
-		go.transform.SetParent(parent.transform, false);
+		place(go);
 		foreach (Type t in more.Where(t => t != typeof(RectTransform)))
 			go.AddComponent(t);
 		return go.AddComponent<T>();

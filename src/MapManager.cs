@@ -64,8 +64,11 @@ public class MapManager : MonoBehaviour
 		_tiles[x, y] = block;
 		for (int i = x - 1; i <= x + 1; i++)
 			for (int j = y - 1; j <= y + 1; j++)
-				if (GetTile(i, j) && GetTile(i, j).GetComponent<BaseSelector>() != null)
-					GetTile(i, j).GetComponent<BaseSelector>().UpdateSprite();
+			{
+				BaseSelector selector = GetTile(i, j) ? GetTile(i, j).GetComponent<BaseSelector>() : null;
+				if (selector != null)
+					selector.UpdateSprite();
+			}
 	}
 
 	public void SetActor(int x, int y, Actor actor)

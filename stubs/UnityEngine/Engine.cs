@@ -33,13 +33,13 @@ namespace UnityEngine
 			foreach (MonoBehaviour m in Behaviours().Where(m => !m._started))
 			{
 				m._started = true;
-				Call(m, "Start", new object[0]);
+				Call(m, "Start");
 			}
 			foreach (MonoBehaviour m in Behaviours().Where(m => m._started))
-				Call(m, "FixedUpdate", new object[0]);
+				Call(m, "FixedUpdate");
 			Physics2D.Step();
 			foreach (MonoBehaviour m in Behaviours().Where(m => m._started))
-				Call(m, "Update", new object[0]);
+				Call(m, "Update");
 			foreach (MonoBehaviour m in Behaviours())
 				m.Tick();
 			foreach (var d in Destroys.Where(d => d.Value <= Time.time).ToList())
