@@ -8,7 +8,8 @@ using UnityEngine.UI;
 // The game's scene and prefabs, built in code as the engine would load them from the scene file.
 public class GameScene
 {
-	public const int PlatformLayer = 8, PlayerLayer = 9, EnemyLayer = 10;
+	// tiles with trigger colliders stand on a layer of their own, in no mask: they block nothing
+	public const int PlatformLayer = 8, PlayerLayer = 9, EnemyLayer = 10, TriggerLayer = 11;
 	public const int PlatformMask = 1 << PlatformLayer, PlayerMask = 1 << PlayerLayer, EnemyMask = 1 << EnemyLayer;
 
 	public readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
@@ -75,6 +76,8 @@ public class GameScene
 		BuildUI();
 		foreach (GameObject go in _scene)
 			go.SetActive(true);
+		// the loaded scene starts (its Starts add the buttons' listeners) before it takes any input
+		Run(1);
 	}
 
 	public void Run(int frames)
@@ -200,7 +203,7 @@ public class GameScene
 		var types = new List<Type> { typeof(Block), typeof(SpriteRenderer), edge ? typeof(EdgeCollider2D) : typeof(BoxCollider2D) };
 		if (selector != null) types.Add(selector);
 		GameObject block = Prefab(type.ToString(), types.Concat(more).ToArray());
-		block.layer = PlatformLayer;
+		block.layer = trigger ? TriggerLayer : PlatformLayer;
 		block.GetComponent<Block>().Type = type;
 		block.GetComponent<SpriteRenderer>().sprite = new Sprite { name = type.ToString() };
 		Collider2D collider = block.GetComponent<Collider2D>();

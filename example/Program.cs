@@ -70,15 +70,16 @@ public static class Program
 			{
 				Block block = map.GetTile(x, y);
 				if (block)
-					Console.WriteLine("block " + block.Type + " " + x + " " + y + " " + block.GetComponent<SpriteRenderer>().sprite);
+					Console.WriteLine("block " + block.Type + " " + block.transform.position + " " + block.GetComponent<SpriteRenderer>().sprite);
 				Actor actor = map.GetActor(x, y);
 				if (actor)
-					Console.WriteLine("actor " + actor.Type + " " + x + " " + y + " " + actor.CurrentDurability + "/" + actor.Durability);
+					Console.WriteLine("actor " + actor.Type + " " + actor.transform.position + " " + actor.CurrentDurability + "/" + actor.Durability);
 			}
 		if (map.Player)
 			Console.WriteLine("player " + map.Player.transform.position + " ammo " + map.Player.GetComponent<Inventory>().Ammo);
 		else
 			Console.WriteLine("player none");
+		Console.WriteLine("camera " + scene.Camera.transform.position);
 		Console.WriteLine("message \"" + scene.Message.text + "\"");
 	}
 }

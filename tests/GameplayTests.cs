@@ -38,9 +38,9 @@ public class GameplayTests
 	}
 
 	[Fact]
-	public void ProjectileHitsActorAndShakesCamera()
+	public void ProjectileFliesPastTriggerTilesHitsActorAndShakesCamera()
 	{
-		var play = new Play("w  E", "####");
+		var play = new Play("wbHE", "####");
 		play.Run(60);
 		play.Hold(1, KeyCode.X);
 		play.Run(20);
@@ -75,11 +75,10 @@ public class GameplayTests
 	}
 
 	[Fact]
-	public void TurretSeesPlayerButNotThroughBlocks()
+	public void TurretSeesPlayerOnTheEntranceButNotThroughBlocks()
 	{
 		var play = new Play("E    <", "######");
 		play.Run(2);
-		play.Hold(10, KeyCode.RightArrow);
 		var sight = play.Map.GetActor(5, 2).GetComponent<ShootOnSight>();
 		Player player = play.Player;
 		Assert.Same(player.gameObject, sight.SeekTarget());
@@ -116,6 +115,7 @@ public class GameplayTests
 		var play = new Play();
 		Screen.width = 1024;
 		Screen.height = 768;
+		play.Scene.Camera.gameObject.AddComponent<ForceAspect>();
 		play.Run(1);
 		Rect rect = play.Scene.Camera.rect;
 		Assert.Equal(8f / 9, rect.height, 3);

@@ -43,7 +43,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void SavedLevelLoadsInAFreshMap()
+	public void SavedLevelLoadsInAFreshSceneBeforeAnyCommand()
 	{
 		var play = new Play("E w", "###");
 		play.Run(1);
@@ -53,7 +53,6 @@ public class LevelTests
 		var fresh = new Play();
 		Application.persistentDataPath = play.Folder;
 		fresh.Scene.Fields["LevelName"].text = "other";
-		fresh.Run(1);
 		fresh.Button("File");
 		fresh.Button("Load");
 		fresh.Run(2);

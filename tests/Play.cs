@@ -11,7 +11,7 @@ using Xunit;
 public class Play
 {
 	static readonly string[] Kinds = {
-		"#Block Earth", "SBlock Stone", "=Block Platform", "HBlock Ladder", "^Block Spikes", "~Block Lava",
+		"#Block Earth", "SBlock Stone", "=Block Platform", "bBlock Background", "HBlock Ladder", "^Block Spikes", "~Block Lava",
 		"DBlock Door", "kBlock Key", "MBlock Hammer", "CBlock Checkpoint", "EBlock Entrance", "cBlock Crate",
 		"wActor Walker", "<Actor WallGunLeft", "AActor SiloMSL", "BActor Boss" };
 
