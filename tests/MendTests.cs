@@ -23,11 +23,14 @@ public class MendTests
 	{
 		var play = new Play("~");
 		var particles = play.Map.GetTile(0, 1).GetComponent<ParticleSystem>();
-		particles.Emit(2);
-		play.Run(2);
-		var read = new ParticleSystem.Particle[2];
+		play.Run(51);
+		var read = new ParticleSystem.Particle[particles.particleCount];
 		particles.GetParticles(read);
-		Assert.Equal(200, read[1].velocity.y);
+		Assert.Equal(10, read.Length);
+		Assert.Equal(4500, read[0].velocity.y);
+		Assert.True(read[0].position.y > 10);
+		play.Run(302);
+		Assert.Equal(50, particles.particleCount);
 	}
 
 	[Fact]
@@ -35,12 +38,11 @@ public class MendTests
 	{
 		var play = new Play("E   ", "####");
 		play.Run(2);
-		var label = new GameObject("Label", typeof(RectTransform)).AddComponent<UIFollow>();
-		label.Target = play.Player.gameObject;
+		Transform label = play.Player.transform.Find("Label");
 		play.Hold(20, KeyCode.RightArrow);
 		Vector3 screen = Camera.main.WorldToScreenPoint(play.At);
-		Assert.Equal(screen.x, label.transform.position.x, 1);
-		Assert.Equal(screen.y, label.transform.position.y, 1);
+		Assert.Equal(screen.x, label.position.x, 1);
+		Assert.Equal(screen.y, label.position.y, 1);
 	}
 
 	[Fact]

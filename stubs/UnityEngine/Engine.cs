@@ -27,20 +27,22 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Runs one frame: pending Starts, FixedUpdate, the physics step, Update, due coroutines and invokes, due destroys.</summary>
+		/// <summary>Runs one frame: pending Starts, FixedUpdate, the physics step, Update, particles, due coroutines and invokes, due destroys.</summary>
 		public static void Step()
 		{
-			foreach (MonoBehaviour m in Behaviours().Where(m => !m._started))
+			foreach (MonoBehaviour m in Running<MonoBehaviour>().Where(m => !m._started))
 			{
 				m._started = true;
 				Call(m, "Start");
 			}
-			foreach (MonoBehaviour m in Behaviours().Where(m => m._started))
+			foreach (MonoBehaviour m in Running<MonoBehaviour>().Where(m => m._started))
 				Call(m, "FixedUpdate");
 			Physics2D.Step();
-			foreach (MonoBehaviour m in Behaviours().Where(m => m._started))
+			foreach (MonoBehaviour m in Running<MonoBehaviour>().Where(m => m._started))
 				Call(m, "Update");
-			foreach (MonoBehaviour m in Behaviours())
+			foreach (ParticleSystem p in Running<ParticleSystem>())
+				p.Simulate();
+			foreach (MonoBehaviour m in Running<MonoBehaviour>())
 				m.Tick();
 			foreach (var d in Destroys.Where(d => d.Value <= Time.time).ToList())
 			{
@@ -65,9 +67,9 @@ namespace UnityEngine
 			Frame = 0;
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours()
+		static IEnumerable<T> Running<T>() where T : Component
 		{
-			return Objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList().Where(m => m._running);
+			return Objects.ToList().SelectMany(g => g.components.OfType<T>()).ToList().Where(c => c._running);
 		}
 
 		static IEnumerable<GameObject> Tree(GameObject root)

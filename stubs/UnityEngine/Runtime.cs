@@ -91,20 +91,34 @@ namespace UnityEngine
 		public float GetFloat(string name) { return _values.TryGetValue(name, out object v) ? (float)v : 0; }
 	}
 
+	/// <summary>Plays while its object is live, with Unity's defaults: emits 10 particles a second at its position and moves each by its velocity until its 5 seconds are over.</summary>
 	public class ParticleSystem : Component
 	{
+		const float Rate = 10, Lifetime = 5;
+
 		public struct Particle
 		{
 			public Vector3 position, velocity;
+			public float remainingLifetime;
 		}
 
 		readonly List<Particle> _particles = new List<Particle>();
+		float _due;
 		public int particleCount { get { return _particles.Count; } }
 
-		public void Emit(int count)
+		/// <summary>One frame of the particles, run by the frame loop after Update.</summary>
+		internal void Simulate()
 		{
-			for (int i = 0; i < count; i++)
-				_particles.Add(new Particle { position = transform.position });
+			for (int i = 0; i < _particles.Count; i++)
+			{
+				Particle p = _particles[i];
+				p.position += p.velocity * Time.deltaTime;
+				p.remainingLifetime -= Time.deltaTime;
+				_particles[i] = p;
+			}
+			_particles.RemoveAll(p => p.remainingLifetime <= 0);
+			for (_due += Rate * Time.deltaTime; _due >= 1; _due--)
+				_particles.Add(new Particle { position = transform.position, remainingLifetime = Lifetime });
 		}
 
 		public int GetParticles(Particle[] particles)

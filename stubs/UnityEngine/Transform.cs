@@ -27,6 +27,7 @@ namespace UnityEngine
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Transform parent { get { return _parent; } set { SetParent(value); } }
+		public Transform Find(string name) { return children.Find(c => c.name == name); }
 
 		public void SetParent(Transform parent, bool worldPositionStays = true)
 		{
