@@ -55,6 +55,9 @@ public class GameScene
 		var crate = Prefabs["Crate"].GetComponent<MovableTile>();
 		crate._Condition = MovableTile.FallCondition.OnTouch;
 		crate._Trigger = PlatformMask | PlayerMask;
+		var turbulence = Prefabs["Lava"].GetComponent<ParticleTurbulence>();
+		turbulence.Amplitude = 0.1f;
+		turbulence.Frequency = 2;
 		Map.ActorPrefabs = new[] {
 			Walker(),
 			Turret(ActorType.WallGunLeft, RayDirection.Left, 180, Projectile("EnemyBullet", PlayerMask, false)),

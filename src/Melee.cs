@@ -16,6 +16,7 @@ public class Melee : MonoBehaviour, IWeapon {
 	float _lastTrigger = 0;
 
 	void Start () {
+		_clipAmmo = _ClipSize;
 	}
 	
 

@@ -64,7 +64,7 @@ public class MovableTile : MonoBehaviour
 		var isActiveOnPass = _Condition == FallCondition.OnPassBelow && !_isActive && Physics2D.Raycast( blockCenter, new Vector2( 0, -1 ), _Range, _Trigger );
 		var isActiveOnTouch = _Condition == FallCondition.OnTouch && !_isActive && _collider.IsTouchingLayers( _Trigger );
 
-		if(_Condition == FallCondition.Always || isActiveOnTouch || isActiveOnPass || isActiveOnWalk)
+		if((_Condition == FallCondition.Always && !_isActive) || isActiveOnTouch || isActiveOnPass || isActiveOnWalk)
 		{
 			// Activation
 			_isActive = true;

@@ -11,7 +11,7 @@ public class MovementPatternPatrol : MonoBehaviour
 
 	public float _Gravity = -1;
 
-	public float _Speed = -5;
+	public float _Speed = 5;
 
 
 	public float _Delay = 0.5f;

@@ -20,7 +20,7 @@ public class ParticleTurbulence : MonoBehaviour {
 		
 		for (int i = 0; i < particles.Length; i++)
 		{
-				particles[i].velocity += Vector3.up * 100f;
+				particles[i].velocity += new Vector3(Mathf.Sin((particles[i].position.y + Time.time) * Frequency), Mathf.Cos((particles[i].position.x + Time.time) * Frequency), 0) * Amplitude;
 		}
 		shuriken.SetParticles(particles, particles.Length);
 	}

@@ -25,6 +25,21 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void MeleeAttacksFromItsFirstClip()
+	{
+		var play = new Play("B  E", "####");
+		play.Run(60);
+		var gun = play.Player.GetComponent<Weapons>()._RangedWeapon;
+		var melee = gun.gameObject.AddComponent<Melee>();
+		melee._ClipSize = 1;
+		melee._PrimaryAttack = gun._Projectile;
+		play.Run(1);
+		melee.Trigger();
+		play.Run(30);
+		Assert.Equal(19, play.Map.GetActor(0, 2).CurrentDurability);
+	}
+
+	[Fact]
 	public void NoAmmoShowsMessageForASecond()
 	{
 		var play = new Play("E", "#");

@@ -19,7 +19,7 @@ public class MendTests
 	}
 
 	[Fact]
-	public void TurbulencePushesParticlesUp()
+	public void TurbulenceStirsParticlesByItsAmplitude()
 	{
 		var play = new Play("~");
 		var particles = play.Map.GetTile(0, 1).GetComponent<ParticleSystem>();
@@ -27,8 +27,8 @@ public class MendTests
 		var read = new ParticleSystem.Particle[particles.particleCount];
 		particles.GetParticles(read);
 		Assert.Equal(10, read.Length);
-		Assert.Equal(4500, read[0].velocity.y);
-		Assert.True(read[0].position.y > 10);
+		Assert.InRange(read[0].velocity.magnitude, 0.5f, 5);
+		Assert.NotEqual(new Vector3(0, 1, 0), read[0].position);
 		play.Run(302);
 		Assert.Equal(50, particles.particleCount);
 	}

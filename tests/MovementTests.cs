@@ -118,6 +118,16 @@ public class MovementTests
 	}
 
 	[Fact]
+	public void AlwaysTileFallsOnceItsDelayIsOver()
+	{
+		var play = new Play("c");
+		play.Scene.Prefabs["Crate"].GetComponent<MovableTile>()._Condition = MovableTile.FallCondition.Always;
+		play.Map.Load("level");
+		play.Run(30);
+		Assert.True(play.Map.GetTile(0, 1).transform.position.y < 0.5f);
+	}
+
+	[Fact]
 	public void HammerRisesToCeilingAndComesDown()
 	{
 		var play = new Play("#", " ", " ", "M", "#");
@@ -133,6 +143,7 @@ public class MovementTests
 	{
 		var play = new Play(" w ", "###");
 		Transform walker = play.Map.GetActor(1, 2).transform;
+		walker.GetComponent<MovementPatternPatrol>()._Speed = new MovementPatternPatrol()._Speed;
 		float left = 9, right = 0;
 		for (int i = 0; i < 300; i++)
 		{
